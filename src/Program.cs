@@ -23,9 +23,7 @@ namespace ConsoleApp1 {
 
         static void DeleteNetworkAdapterByName(string adapterName)
         {
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_NetworkAdapter");
-
-            using (searcher)
+            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_NetworkAdapter"))
             {
                 ManagementObjectCollection collection = searcher.Get();
                 // An empty WMI result means no adapters at all; when adapters exist but none
